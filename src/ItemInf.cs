@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// Serializable cost and reload values for one upgrade level.
+/// </summary>
+[Serializable]
+public class ItemInf
+{
+	public int upgradeCost;
+	public int reload;
+}

@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// One upgrade level's cost and reload value.
+/// </summary>
+[Serializable]
+public class ItemInfoENG
+{
+    public int upgradeCost;
+    public int reload;
+}

@@ -1,0 +1,13 @@
+using System;
+
+/// <summary>
+/// Serializable shop entry with per-level data in itemLevel.
+/// </summary>
+[Serializable]
+public class ShopIte
+{
+	public string itemName;
+	public string itemDescription;
+	public int currentLevel;
+	public ItemInfoENG[] itemLevel;
+}
