@@ -61,7 +61,8 @@ public class Level
             .Set("projectileHp", hp).Set("projectileHarm", harm).Set("projectileSpeed", speed);
     }
 
-    public static Level Build(bool waves = true)
+    /// <summary>What every scene holds: the translations, the music and mixer, the statistics and the fades.</summary>
+    public static Level Common()
     {
         var level = new Level();
         Add<TranslatedInternalText>("TranslatedInternalText");
@@ -85,6 +86,12 @@ public class Level
         level.blockingPanel = Panel("FadeBlockingPanel", true);
         level.transition = Add<SceneTransition>("SceneTransition");
         level.transition.gameObject.AddComponent<Animator>();
+        return level;
+    }
+
+    public static Level Build(bool waves = true)
+    {
+        var level = Common();
 
         var pooler = Add<Pooler>("Pooler");
         pooler.objectToPool = EngineHost.Prefab("HitSound");
