@@ -122,7 +122,7 @@ public class Level
         level.trap.AddComponent<BoxCollider2D>().isTrigger = true;
 
         var ground = new GameObject("Ground") { tag = "Ground" };
-        ground.transform.position = new Vector3(0, -4.5f);
+        ground.transform.position = new Vector3(0, -4f);
         ground.AddComponent<BoxCollider2D>().size = new Vector2(40, 1);
 
         level.scoreText = Add<Text>("ScoreText");

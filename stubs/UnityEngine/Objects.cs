@@ -11,7 +11,7 @@ namespace UnityEngine
     public class Object
     {
         static int nextId;
-        readonly int id = ++nextId;
+        int id = ++nextId;
         string objectName;
         internal bool destroyed;
 
@@ -28,7 +28,12 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
 
-        internal Object CloneObject() => (Object)MemberwiseClone();
+        internal Object CloneObject()
+        {
+            var copy = (Object)MemberwiseClone();
+            copy.id = ++nextId;
+            return copy;
+        }
 
         public static T Instantiate<T>(T original) where T : Object => EngineHost.Copy(original, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
