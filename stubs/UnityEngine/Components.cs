@@ -138,13 +138,16 @@ namespace UnityEngine
         static bool Contains(Collider2D c, Vector2 point) =>
             c is CircleCollider2D circle ? Vector2.Distance(c.transform.position, point) <= circle.radius : Distance(c, point) == 0;
 
-        /// <summary>OnMouseDown goes to the newest object whose collider is under the mouse.</summary>
+        /// <summary>
+        /// OnMouseDown goes to the newest object under the mouse that handles it: with no depth here,
+        /// that stands for the object the engine's ray from the camera meets first.
+        /// </summary>
         internal static void MouseDown()
         {
             var camera = Camera.main;
             if (camera == null) return;
             Vector2 point = camera.ScreenToWorldPoint(Input.mousePosition);
-            var hit = Live<Collider2D>().LastOrDefault(c => c.enabled && Contains(c, point));
+            var hit = Live<Collider2D>().LastOrDefault(c => c.enabled && Contains(c, point) && EngineHost.Handles(c.gameObject, "OnMouseDown"));
             if (hit != null) EngineHost.SendToObject(hit.gameObject, "OnMouseDown", null);
         }
     }

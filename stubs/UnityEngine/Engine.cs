@@ -128,6 +128,9 @@ namespace UnityEngine
             return methods[(type, name)] = found;
         }
 
+        internal static bool Handles(GameObject go, string name) =>
+            go.components.OfType<MonoBehaviour>().Any(b => FindMethod(b.GetType(), name) != null);
+
         internal static bool Call(MonoBehaviour b, string name) => Call(b, name, null, false);
         internal static bool Call(MonoBehaviour b, string name, object arg) => Call(b, name, arg, true);
         static bool Call(MonoBehaviour b, string name, object arg, bool withArg)
