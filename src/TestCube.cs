@@ -22,6 +22,7 @@ public class TestCube : MonoBehaviour
     private void Start()
     {
         transform.position = points[0].transform.position; //start pos
+        i = 0;
         timer = setTimer;
     }
 
