@@ -79,6 +79,7 @@ public class Boss5HP : MonoBehaviour
             currentHP = 0;
             bossHP.value = currentHP;
             BarUpdate();
+            DestroyBoss();
         }
 
         // Below 4 HP, with the drone alive, the heal window opens; at 6 or more it is closed.
