@@ -15,11 +15,13 @@ public class BaseHealthTests : EngineTest
         Assert.True(level.hero.baseSmoke.isPlaying);
         Assert.Empty(GameObject.FindGameObjectsWithTag("Enemy"));
 
+        level.stats.AddClickCount(3);
         Object.Instantiate(rocket.Set("projectileHarm", 9), new Vector3(0, 1), Quaternion.identity);
         Run(1.5f);
         Assert.Equal(0, HeroStat.hp);
         Assert.Equal("0", level.hpText.text);
         Assert.Equal(0.5f, Time.timeScale);
+        Assert.Equal(3, PlayerPrefs.GetInt("ClickCounter"));
         Assert.False(level.panelLose.activeSelf);
         Run(2.1f);
         Assert.True(level.panelLose.activeSelf);

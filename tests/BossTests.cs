@@ -83,8 +83,7 @@ public class BossTests : EngineTest
         intro.speed = 1;
         intro.setTimer = 0.5f;
         intro.boss1IntroRacedSound = EngineHost.Prefab("IntroSound");
-        EngineHost.Frame();
-        level.panel.LevelStart();
+        Begin();
         Run(1.2f);
         Assert.Equal(new Vector3(2, 3), intro.transform.position);
         Assert.False(boss.activeSelf);
@@ -137,8 +136,7 @@ public class BossTests : EngineTest
         drift.sceneMusicOn = GameObject.Find("MusicSound");
         drift.whooshSound = Level.Sound("Whoosh");
         drift.speed = 2;
-        EngineHost.Frame();
-        level.panel.LevelStart();
+        Begin();
         Run(4.7f);
         Assert.Equal(1, GameObject.FindGameObjectsWithTag("Enemy").Count(e => e.transform.position == new Vector3(0, 4)));
         Assert.NotEqual(new Vector3(0, 0), boss.transform.position);
@@ -147,6 +145,23 @@ public class BossTests : EngineTest
         Run(0.05f);
         Assert.False(boss.GetComponent<PolygonCollider2D>().enabled);
         Assert.False(boss.GetComponent<BossInSafe>().bossHPCanvas.activeSelf);
+    }
+
+    [Fact]
+    public void ALauncherWithNothingToLaunchStaysQuiet()
+    {
+        BossLevel(3);
+        launcher.projectile = null;
+        Begin();
+        Run(4);
+        Assert.Null(launcher.projectile);
+        Assert.Null(GameObject.Find("LaunchSound(Clone)"));
+    }
+
+    void Begin()
+    {
+        EngineHost.Frame();
+        level.panel.LevelStart();
     }
 
     [Fact]
@@ -161,8 +176,7 @@ public class BossTests : EngineTest
         flac.flacShell.AddComponent<Rigidbody2D>().gravityScale = 0;
         flac.flacShell.AddComponent<FlackShell>().shellSpeed = 2;
         flac.timerQue = 1;
-        EngineHost.Frame();
-        level.panel.LevelStart();
+        Begin();
         Run(1);
         var shells = GameObject.FindGameObjectsWithTag("Untagged").Where(o => o.name == "FlacShell(Clone)").ToList();
         Assert.InRange(shells.Count, 4, 5);
@@ -197,8 +211,7 @@ public class BossTests : EngineTest
         bombs.dropSound = Level.Sound("DropSound");
         bombs.Set("reloadingTime", 0.1f).enabled = false;
         boss.GetComponent<BossFallingProcess>().disableBossMovement = move;
-        EngineHost.Frame();
-        level.panel.LevelStart();
+        Begin();
         Assert.False(move.enabled);
         Assert.False(boss.GetComponent<PolygonCollider2D>().enabled);
         Assert.Equal(25.3f, intro.electricTrail.emission.rateOverTime);
@@ -260,8 +273,7 @@ public class BossTests : EngineTest
             weapon.hpBar = Level.Panel("WeaponHPBar", false);
             gate.weapon.SetActive(false);
         }
-        EngineHost.Frame();
-        level.panel.LevelStart();
+        Begin();
         return actions;
     }
 
