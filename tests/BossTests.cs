@@ -15,13 +15,11 @@ public class BossTests : EngineTest
         colorKeys = new[] { new GradientColorKey(new Color(1, 0, 0), 0), new GradientColorKey(new Color(0, 1, 0), 1) },
     };
 
-    void BossLevel(int buildIndex)
+    /// <summary>A boss level with the "Boss attack manager", its launcher below it, and "CloudsNight".</summary>
+    void LauncherLevel(int buildIndex)
     {
-        EngineHost.Open(buildIndex);
-        new GameObject("BossLevel");
-        level = Level.Build(false);
-        Level.Add<Image>("FreezeIcon");
-        freeze = Level.Add<Button>("FreezeButton").gameObject.AddComponent<Freeze>();
+        level = BossLevel(buildIndex);
+        freeze = Object.FindObjectOfType<Freeze>();
         Level.Add<SpriteRenderer>("CloudsNight");
         attackManager = new GameObject("Boss attack manager");
         launcher = Level.Add<Enemy>("Launcher");
@@ -67,7 +65,7 @@ public class BossTests : EngineTest
     public void B1_TheIntroBringsTheBossWhoFallsToTheTaps()
     {
         LevelManager.unlockedLevelNumber = 3;
-        BossLevel(3);
+        LauncherLevel(3);
         var boss = Boss("Boss-1", 4);
         var drift = boss.AddComponent<BossSmoothMovement>();
         drift.speed = 1;
@@ -83,7 +81,7 @@ public class BossTests : EngineTest
         intro.speed = 1;
         intro.setTimer = 0.5f;
         intro.boss1IntroRacedSound = EngineHost.Prefab("IntroSound");
-        Begin();
+        Begin(level);
         Run(1.2f);
         Assert.Equal(new Vector3(2, 3), intro.transform.position);
         Assert.False(boss.activeSelf);
@@ -130,13 +128,13 @@ public class BossTests : EngineTest
     [Fact]
     public void TheBossIsSafeWhileFrozenAndTheLauncherFiresFromItsDoor()
     {
-        BossLevel(2);
+        LauncherLevel(2);
         var boss = Boss("Boss-1", 4);
         var drift = boss.AddComponent<BossSmoothMovement>();
         drift.sceneMusicOn = GameObject.Find("MusicSound");
         drift.whooshSound = Level.Sound("Whoosh");
         drift.speed = 2;
-        Begin();
+        Begin(level);
         Run(4.7f);
         Assert.Equal(1, GameObject.FindGameObjectsWithTag("Enemy").Count(e => e.transform.position == new Vector3(0, 4)));
         Assert.NotEqual(new Vector3(0, 0), boss.transform.position);
@@ -150,24 +148,18 @@ public class BossTests : EngineTest
     [Fact]
     public void ALauncherWithNothingToLaunchStaysQuiet()
     {
-        BossLevel(3);
+        LauncherLevel(3);
         launcher.projectile = null;
-        Begin();
+        Begin(level);
         Run(4);
         Assert.Null(launcher.projectile);
         Assert.Null(GameObject.Find("LaunchSound(Clone)"));
     }
 
-    void Begin()
-    {
-        EngineHost.Frame();
-        level.panel.LevelStart();
-    }
-
     [Fact]
     public void TheFlackFiresBurstsAtItsAim()
     {
-        BossLevel(3);
+        LauncherLevel(3);
         var flac = Level.Add<Flac>("Flac");
         flac.aim = new GameObject("Aim");
         flac.aim.transform.position = new Vector3(0, 5);
@@ -176,7 +168,7 @@ public class BossTests : EngineTest
         flac.flacShell.AddComponent<Rigidbody2D>().gravityScale = 0;
         flac.flacShell.AddComponent<FlackShell>().shellSpeed = 2;
         flac.timerQue = 1;
-        Begin();
+        Begin(level);
         Run(1);
         var shells = GameObject.FindGameObjectsWithTag("Untagged").Where(o => o.name == "FlacShell(Clone)").ToList();
         Assert.InRange(shells.Count, 4, 5);
@@ -190,7 +182,7 @@ public class BossTests : EngineTest
     [Fact]
     public void B2_TheSecondBossGlidesInThenCyclesItsPoints()
     {
-        BossLevel(5);
+        LauncherLevel(5);
         var sweep = attackManager.AddComponent<Boss2AttackManager>();
         sweep.rocketType = Level.Enemy<ProjectileStandart>("SweepRocket", 1, 1, 0f).gameObject;
         sweep.pointX = 8;
@@ -211,7 +203,7 @@ public class BossTests : EngineTest
         bombs.dropSound = Level.Sound("DropSound");
         bombs.Set("reloadingTime", 0.1f).enabled = false;
         boss.GetComponent<BossFallingProcess>().disableBossMovement = move;
-        Begin();
+        Begin(level);
         Assert.False(move.enabled);
         Assert.False(boss.GetComponent<PolygonCollider2D>().enabled);
         Assert.Equal(25.3f, intro.electricTrail.emission.rateOverTime);
@@ -242,7 +234,7 @@ public class BossTests : EngineTest
     /// <summary>The third boss with three gated weapons of one hp each, and its main gate.</summary>
     Boss3actions ThirdBoss()
     {
-        BossLevel(8);
+        LauncherLevel(8);
         var fon = Level.Add<SpriteRenderer>("Fon-1");
         fon.gameObject.AddComponent<Blink>();
         var boss = Level.Add<SpriteRenderer>("Boss-3").gameObject;
@@ -273,7 +265,7 @@ public class BossTests : EngineTest
             weapon.hpBar = Level.Panel("WeaponHPBar", false);
             gate.weapon.SetActive(false);
         }
-        Begin();
+        Begin(level);
         return actions;
     }
 

@@ -15,8 +15,7 @@ public class EnemyTests : EngineTest
         var level = Level.Build();
         level.spawner.waves[0].noOfEnemies = 2;
         level.spawner.waves[0].setSpawnInterval = 0.5f;
-        EngineHost.Frame();
-        level.panel.LevelStart();
+        Begin(level);
         Run(2);
         Assert.Equal(2, Count("Rocket(Clone)"));
         Assert.Equal("WAVE: 1", level.waveNumber.text);
@@ -47,8 +46,7 @@ public class EnemyTests : EngineTest
         EngineHost.Open(1);
         var level = Level.Build();
         level.spawner.waves[0].noOfEnemies = 1;
-        EngineHost.Frame();
-        level.panel.LevelStart();
+        Begin(level);
         Run(0.5f);
         Assert.Equal("ВОЛНА: 1", level.waveNumber.text);
         GlobalWinDestroyer.isGlobalDestroyer = true;

@@ -44,8 +44,33 @@ public abstract class EngineTest : IDisposable
     {
         EngineHost.Open(buildIndex);
         var level = Level.Build(waves);
+        Begin(level);
+        return level;
+    }
+
+    /// <summary>The first frame, then the start frame's button.</summary>
+    protected static void Begin(Level level)
+    {
         EngineHost.Frame();
         level.panel.LevelStart();
+    }
+
+    /// <summary>The closing fade's animation event, then the frame that switches and the new scene's first.</summary>
+    protected static void FadeOver(Level scene)
+    {
+        scene.transition.SendMessage("OnAnimationOver");
+        EngineHost.Frame();
+        EngineHost.Frame();
+    }
+
+    /// <summary>A boss level: the BossLevel marker and the Freeze button the bosses look up.</summary>
+    protected static Level BossLevel(int buildIndex)
+    {
+        EngineHost.Open(buildIndex);
+        new GameObject("BossLevel");
+        var level = Level.Build(false);
+        Level.Add<UnityEngine.UI.Image>("FreezeIcon");
+        Level.Add<UnityEngine.UI.Button>("FreezeButton").gameObject.AddComponent<Freeze>();
         return level;
     }
 

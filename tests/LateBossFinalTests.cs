@@ -11,21 +11,6 @@ public class LateBossFinalTests : EngineTest
 
     static T OnBoss<T>(GameObject boss) where T : Component => boss.AddComponent<T>();
 
-    void BossLevel(int buildIndex)
-    {
-        EngineHost.Open(buildIndex);
-        new GameObject("BossLevel");
-        level = Level.Build(false);
-        Level.Add<Image>("FreezeIcon");
-        Level.Add<Button>("FreezeButton").gameObject.AddComponent<Freeze>();
-    }
-
-    void Begin()
-    {
-        EngineHost.Frame();
-        level.panel.LevelStart();
-    }
-
     static Enemy Launcher(GameObject boss)
     {
         var launcher = OnBoss<Enemy>(boss);
@@ -38,7 +23,7 @@ public class LateBossFinalTests : EngineTest
 
     Boss4HP FourthBoss()
     {
-        BossLevel(7);
+        level = BossLevel(7);
         var boss = new GameObject("Boss-4");
         OnBoss<SpriteRenderer>(boss);
         OnBoss<BoxCollider2D>(boss).isTrigger = true;
@@ -52,7 +37,7 @@ public class LateBossFinalTests : EngineTest
         var actions = OnBoss<Boss4actions>(boss);
         actions.damageEffect = actions.destroyEffect = Level.Effect("Boss4Effect");
         actions.damageSound = actions.destroySound = Level.Sound("Boss4Sound");
-        Begin();
+        Begin(level);
         return hp;
     }
 
@@ -140,7 +125,7 @@ public class LateBossFinalTests : EngineTest
     /// <summary>The fifth boss with its armour, clones and healing drone beside the Base.</summary>
     Boss5Manager FifthBoss(int fullHP)
     {
-        BossLevel(10);
+        level = BossLevel(10);
         boss = new GameObject("Boss") { tag = "Boss" };
         boss.transform.position = new Vector3(0, 2);
         OnBoss<CircleCollider2D>(boss).isTrigger = true;
@@ -194,7 +179,7 @@ public class LateBossFinalTests : EngineTest
         drone.droneHPCanvas = Level.Panel("DroneCanvas", true);
         drone.damageEffect = drone.destroyEffect = drone.healingEffect = Level.Effect("DroneEffect");
         drone.damageSound = drone.destroySound = Level.Sound("DroneSound");
-        Begin();
+        Begin(level);
         return manager;
     }
 

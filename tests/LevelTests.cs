@@ -14,13 +14,6 @@ public class LevelTests : EngineTest
         EngineHost.Frame();
     }
 
-    void FadeOver()
-    {
-        level.transition.SendMessage("OnAnimationOver");
-        EngineHost.Frame();
-        EngineHost.Frame();
-    }
-
     static int Active => SceneManager.GetActiveScene().buildIndex;
 
     [Fact]
@@ -59,21 +52,21 @@ public class LevelTests : EngineTest
         level.panel.LevelStart();
         level.panel.Restart();
         Assert.Equal(0f, Time.timeScale);
-        FadeOver();
+        FadeOver(level);
         Assert.Equal(1, Active);
         Assert.True(level.startFrame.activeSelf);
 
         level.panel.GoNext();
-        FadeOver();
+        FadeOver(level);
         Assert.Equal(2, Active);
         level.panel.BExit(3);
-        FadeOver();
+        FadeOver(level);
         Assert.Equal("1 Level Boss-1", SceneManager.GetActiveScene().name);
         level.panel.GoNext();
-        FadeOver();
+        FadeOver(level);
         Assert.Equal(5, Active);
         level.panel.GoChallenge();
-        FadeOver();
+        FadeOver(level);
         Assert.Equal(6, Active);
     }
 
@@ -205,8 +198,7 @@ public class LevelTests : EngineTest
         new GameObject("Challenge");
         new GameObject("Bomber challenge");
         var level = Level.Build(false);
-        EngineHost.Frame();
-        level.panel.LevelStart();
+        Begin(level);
         level.hero.Damage(12);
         Assert.Equal(0, HeroStat.hp);
         Run(1.1f);

@@ -15,14 +15,6 @@ public class MenuTests : EngineTest
         EngineHost.Frame();
     }
 
-    /// <summary>The closing fade's animation event, then the frame that switches.</summary>
-    void FadeOver()
-    {
-        scene.transition.SendMessage("OnAnimationOver");
-        EngineHost.Frame();
-        EngineHost.Frame();
-    }
-
     [Fact]
     public void M1_LoadLevelSwitchesAfterTheClosingFade()
     {
@@ -35,7 +27,7 @@ public class MenuTests : EngineTest
         Run(2);
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
 
-        FadeOver();
+        FadeOver(scene);
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
         Assert.True(menu.transition == null);
         Assert.Contains("sceneOpening", scene.transition.GetComponent<Animator>().triggers);
@@ -48,10 +40,10 @@ public class MenuTests : EngineTest
     {
         OpenMenu();
         scene.transition.NewGame();
-        FadeOver();
+        FadeOver(scene);
         Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         scene.transition.Challenge();
-        FadeOver();
+        FadeOver(scene);
         Assert.Equal(9, SceneManager.GetActiveScene().buildIndex);
         scene.transition.Exit();
         Assert.True(EngineHost.QuitRequested);
@@ -97,14 +89,14 @@ public class MenuTests : EngineTest
 
         GameObject.Find("Translater").GetComponent<Translater>().Russian();
         Assert.Equal(2, PlayerPrefs.GetInt("LanguageIndex"));
-        FadeOver();
+        FadeOver(scene);
         Assert.Equal("Играть", GameObject.Find("Title").GetComponent<Text>().text);
         Assert.Equal("ОЧКИ: ", TranslatedInternalText.newText[8]);
         Assert.Null(GameObject.Find("ShopENG"));
         Assert.NotNull(GameObject.Find("ShopRU"));
 
         GameObject.Find("Translater").GetComponent<Translater>().English();
-        FadeOver();
+        FadeOver(scene);
         Assert.Equal(1, PlayerPrefs.GetInt("LanguageIndex"));
         Assert.Equal("Play", GameObject.Find("Title").GetComponent<Text>().text);
     }
@@ -184,7 +176,7 @@ public class MenuTests : EngineTest
         levels.CHEAT();
         Assert.Equal(11, PlayerPrefs.GetInt("SaveLevel"));
         Assert.Equal(new Vector3(3, 4), GameObject.Find("Salut(Clone)").transform.position);
-        FadeOver();
+        FadeOver(scene);
         Assert.Equal(11, OpenButtons());
     }
 

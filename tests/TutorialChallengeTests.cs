@@ -28,8 +28,7 @@ public class TutorialChallengeTests : EngineTest
             blink.Set("defaultColor", Color.white).Set("blinkColor", Lit).timer = 0.5f;
             return blink.gameObject;
         }).ToArray();
-        EngineHost.Frame();
-        level.panel.LevelStart();
+        Begin(level);
         manager.RunStudy();
         return manager;
     }
@@ -106,8 +105,7 @@ public class TutorialChallengeTests : EngineTest
         var timer = bomber.gameObject.AddComponent<BombTimer>().Set("reloadingTime", 0.3f);
         timer.projectile = bomb.gameObject;
         timer.dropSound = Level.Sound("DropSound");
-        EngineHost.Frame();
-        level.panel.LevelStart();
+        Begin(level);
         return bomber.gameObject;
     }
 

@@ -15,12 +15,6 @@ public class WeaponTests : EngineTest
         return Level.Add<Button>(typeof(T).Name + "Button").gameObject.AddComponent<T>();
     }
 
-    void Begin()
-    {
-        EngineHost.Frame();
-        level.panel.LevelStart();
-    }
-
     static Image Icon(string name) => GameObject.Find(name).GetComponent<Image>();
 
     [Fact]
@@ -30,7 +24,7 @@ public class WeaponTests : EngineTest
         var trap = Weapon<Trap>("TrapIcon");
         trap.trapParticles = Level.Add<ParticleSystem>("TrapParticles");
         trap.LaunchSound = Level.Sound("Launch");
-        Begin();
+        Begin(level);
         Run(1.5f);
         Assert.Equal(0.5f, Icon("TrapIcon").fillAmount, 1);
         Assert.False(trap.GetComponent<Button>().interactable);
@@ -61,7 +55,7 @@ public class WeaponTests : EngineTest
         armor.armor.AddComponent<BoxCollider2D>().size = new Vector2(6, 1);
         armor.armor.AddComponent<ArmorBlink>();
         armor.armor.SetActive(false);
-        Begin();
+        Begin(level);
         Run(2.1f);
         Assert.True(armor.GetComponent<Button>().interactable);
         armor.ButtonDown();
@@ -86,7 +80,7 @@ public class WeaponTests : EngineTest
         var freeze = Weapon<Freeze>("FreezeIcon");
         freeze.LaunchSound = Level.Sound("Launch");
         freeze.freeze = Level.Panel("FreezeEffect", false);
-        Begin();
+        Begin(level);
         Run(1.1f);
         freeze.ButtonDown();
         Assert.Equal(0.19f, Time.timeScale);
@@ -110,7 +104,7 @@ public class WeaponTests : EngineTest
         var weapon = Weapon<ClimaticWeapon>("ClimaticWeaponIcon");
         weapon.LaunchSound = Level.Sound("Launch");
         weapon.climaticWeapon = Level.Panel("Storm", false);
-        Begin();
+        Begin(level);
         Run(3.9f);
         Assert.False(weapon.GetComponent<Button>().interactable);
         Run(0.2f);
@@ -133,7 +127,7 @@ public class WeaponTests : EngineTest
         Level.Add<Image>("ClimaticWeaponIcon");
         var buttons = new MonoBehaviour[] { trap, Level.Add<Button>("A").gameObject.AddComponent<Armor>(),
             Level.Add<Button>("F").gameObject.AddComponent<Freeze>(), Level.Add<Button>("C").gameObject.AddComponent<ClimaticWeapon>() };
-        Begin();
+        Begin(level);
         Run(5);
         foreach (var b in buttons) Assert.False(b.GetComponent<Button>().interactable);
         Assert.Equal(0f, Icon("FreezeIcon").fillAmount);
@@ -146,7 +140,7 @@ public class WeaponTests : EngineTest
         var wave = Weapon<ShockWave>("ShockWaveIcon").Set("shockWaveCounterText", Level.Add<Text>("Charges"));
         wave.shockWave = Level.Panel("Wave", false);
         wave.LaunchSound = Level.Sound("Launch");
-        Begin();
+        Begin(level);
         var button = wave.GetComponent<Button>();
         Assert.Equal("2", GameObject.Find("Charges").GetComponent<Text>().text);
         wave.ButtonDown();
@@ -171,7 +165,7 @@ public class WeaponTests : EngineTest
     {
         PlayerPrefs.SetInt("RepairUpgradeLevel", 1);
         var repair = Weapon<Repair>("RepairIcon").Set("repairCounterText", Level.Add<Text>("Repairs"));
-        Begin();
+        Begin(level);
         repair.ButtonDown();
         Assert.Equal(1, PlayerPrefs.GetInt("RepairUpgradeLevel"));
         Assert.True(repair.GetComponent<Button>().interactable);

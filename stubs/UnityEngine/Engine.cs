@@ -38,16 +38,14 @@ namespace UnityEngine
         /// <summary>A fresh engine, as at the start of a run, with the scene of build index 0 active.</summary>
         public static void Reset(params string[] sceneNames)
         {
-            foreach (var go in objects) go.destroyed = true;
-            objects.Clear(); behaviours.Clear(); destroyQueue.Clear(); invokes.Clear(); coroutines.Clear();
-            Physics2DWorld.Clear();
+            ClearScene();
             BuildSettings = sceneNames.Length > 0 ? sceneNames : new[] { "Scene" };
             SceneManager.Reset();
             PlayerPrefs.DeleteAll();
             Time.Reset();
             Input.EndFrame();
             Exceptions.Clear();
-            pendingLoad = null; inFrame = false; frame = 0; fixedBacklog = 0;
+            inFrame = false; frame = 0; fixedBacklog = 0;
             LastURL = null; QuitRequested = false;
         }
 
@@ -104,12 +102,18 @@ namespace UnityEngine
             inFrame = false;
         }
 
-        static void SwitchScene(int buildIndex)
+        /// <summary>Every object of the scene is destroyed, with its calls and contacts.</summary>
+        static void ClearScene()
         {
             foreach (var go in objects) { go.destroyed = true; go.components.ForEach(c => c.destroyed = true); }
             objects.Clear(); behaviours.Clear(); destroyQueue.Clear(); invokes.Clear(); coroutines.Clear();
             Physics2DWorld.Clear();
             pendingLoad = null;
+        }
+
+        static void SwitchScene(int buildIndex)
+        {
+            ClearScene();
             var was = inFrame;
             inFrame = false;
             SceneManager.Activate(buildIndex);
@@ -390,9 +394,8 @@ namespace UnityEngine
     public static class Time
     {
         internal static double now, realNow;
-        static float scale = 1;
 
-        public static float timeScale { get => scale; set => scale = value; }
+        public static float timeScale { get; set; } = 1;
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time => (float)now;
@@ -400,7 +403,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             now = realNow = 0;
-            scale = 1;
+            timeScale = 1;
             deltaTime = unscaledDeltaTime = 0;
         }
 
@@ -408,7 +411,7 @@ namespace UnityEngine
         {
             unscaledDeltaTime = seconds;
             realNow += seconds;
-            deltaTime = seconds * scale;
+            deltaTime = seconds * timeScale;
             now += deltaTime;
         }
     }
