@@ -41,20 +41,23 @@ public class LateBossFinalTests : EngineTest
         return hp;
     }
 
-    static GameObject Saw(Vector3 at)
+    /// <summary>A saw as its prefab holds it: a solid circle that falls.</summary>
+    static GameObject SawPrefab()
     {
-        var saw = new GameObject("Saw") { tag = "Saw" };
-        saw.transform.position = at;
-        saw.AddComponent<Rigidbody2D>().gravityScale = 0;
+        var saw = EngineHost.Prefab("Saw");
+        saw.tag = "Saw";
+        saw.AddComponent<Rigidbody2D>();
         saw.AddComponent<CircleCollider2D>().radius = 0.3f;
         var rocket = saw.AddComponent<SawRocket>();
-        rocket.runSpeed = 100;
+        rocket.runSpeed = 300;
         rocket.jumpSpeed = 5;
         rocket.awayStrenth = 2;
         rocket.damageEffect = Level.Effect("SawHit");
         rocket.damageSound = Level.Sound("SawHitSound");
         return saw;
     }
+
+    static GameObject Saw(Vector3 at) => Object.Instantiate(SawPrefab(), at, Quaternion.identity);
 
     [Fact]
     public void B4_SawsWearTheFourthBossDown()
@@ -93,17 +96,26 @@ public class LateBossFinalTests : EngineTest
     [Fact]
     public void ASawRollsToTheBaseHopsAndBouncesOffTaps()
     {
-        FourthBoss();
-        var saw = Saw(new Vector3(-8, -3.3f)).GetComponent<SawRocket>();
+        var launcher = FourthBoss().GetComponent<Enemy>();
+        launcher.transform.position = new Vector3(7, 3);
+        launcher.door = new GameObject("Door");
+        launcher.door.transform.position = new Vector3(7, 1.5f);
+        launcher.projectile = SawPrefab();
+        Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<SawRocket>() != null, 3));
+        launcher.transform.position = new Vector3(0, 3);
+        var saw = Object.FindObjectOfType<SawRocket>();
         var body = saw.GetComponent<Rigidbody2D>();
-        Run(0.05f);
-        Assert.True(saw.isOnGround);
-        Run(0.3f);
-        Assert.True(body.velocity.x > 0);
-        saw.transform.position = new Vector3(-3, -3.3f);
+        Assert.True(EngineHost.RunUntil(() => saw.isOnGround, 2));
+        Run(0.5f);
+        Assert.Equal(-3.2f, saw.transform.position.y, 2);
+        Assert.True(body.velocity.x < 0);
+        Assert.True(EngineHost.RunUntil(() => saw.transform.position.x < 4, 5));
         EngineHost.Frame();
         Assert.False(saw.isOnGround);
-        Assert.True(body.velocity.y > 3);
+        Run(0.1f);
+        Assert.True(saw.transform.position.y > -3);
+        Assert.True(EngineHost.RunUntil(() => saw == null || saw.transform.position.x < 2.31f, 3));
+        Assert.True(saw);
 
         body.velocity = new Vector2(0, 0);
         saw.transform.position = new Vector3(6, 2);
@@ -218,12 +230,23 @@ public class LateBossFinalTests : EngineTest
     }
 
     [Fact]
-    public void ATapOutsideTheWindowDoesNothing()
+    public void ATapOutsideTheWindowDoesNothingInsideItSpinsTheBoss()
     {
-        FifthBoss(6);
+        var manager = FifthBoss(6);
         Run(1);
         Tap(boss);
         Assert.Equal(6f, hp5.currentHP);
+
+        Assert.True(EngineHost.RunUntil(() => manager.isVulnerable, 3.2f));
+        Tap(boss);
+        Assert.Equal(5f, hp5.currentHP);
+        var spin = boss.transform.rotation;
+        Run(0.1f);
+        Assert.NotEqual(spin, boss.transform.rotation);
+        Run(1.5f);
+        spin = boss.transform.rotation;
+        Run(0.1f);
+        Assert.Equal(spin, boss.transform.rotation);
     }
 
     [Fact]

@@ -98,10 +98,14 @@ namespace UnityEngine
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     if (ReferenceEquals(a.gameObject, b.gameObject) || !Overlap(a, b)) continue;
-                    if (a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null) continue;
+                    Rigidbody2D bodyA = a.GetComponent<Rigidbody2D>(), bodyB = b.GetComponent<Rigidbody2D>();
+                    if (bodyA == null && bodyB == null) continue;
                     var key = (a.GetInstanceID(), b.GetInstanceID());
                     now.Add(key);
                     if (!touching.Contains(key)) entered.Add((a, b));
+                    if (a.isTrigger || b.isTrigger || (bodyA == null) == (bodyB == null)) continue;
+                    if (bodyA != null) PushOut(bodyA, a, b);
+                    else PushOut(bodyB, b, a);
                 }
             touching = now;
             foreach (var (a, b) in entered)
@@ -109,6 +113,27 @@ namespace UnityEngine
                 Contact(a, b);
                 Contact(b, a);
             }
+        }
+
+        /// <summary>
+        /// The plainest contact response: a solid body is moved out of a solid collider that has no
+        /// body along the shallower axis, and loses the part of its velocity that points into it.
+        /// </summary>
+        static void PushOut(Rigidbody2D body, Collider2D self, Collider2D wall)
+        {
+            Vector2 at = self.transform.position, centre = wall.transform.position, reach = self.HalfSize + wall.HalfSize;
+            float sideX = at.x < centre.x ? -1 : 1, sideY = at.y < centre.y ? -1 : 1;
+            if (reach.x - Math.Abs(at.x - centre.x) < reach.y - Math.Abs(at.y - centre.y))
+            {
+                at.x = centre.x + sideX * reach.x;
+                if (body.velocity.x * sideX < 0) body.velocity.x = 0;
+            }
+            else
+            {
+                at.y = centre.y + sideY * reach.y;
+                if (body.velocity.y * sideY < 0) body.velocity.y = 0;
+            }
+            self.transform.position = new Vector3(at.x, at.y, self.transform.position.z);
         }
 
         static void Contact(Collider2D self, Collider2D other)

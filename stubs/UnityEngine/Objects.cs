@@ -162,7 +162,10 @@ namespace UnityEngine
         Transform parentTransform;
         internal List<Transform> children = new List<Transform>();
         Vector3 localPosition;
-        public Quaternion rotation = Quaternion.identity;
+        Quaternion orientation = Quaternion.identity;
+
+        /// <summary>Normalised when set, as the engine does: a zero quaternion gives no rotation.</summary>
+        public Quaternion rotation { get => orientation; set => orientation = Quaternion.Normalized(value); }
 
         /// <summary>World position; a child keeps its offset from its parent.</summary>
         public Vector3 position
