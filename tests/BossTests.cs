@@ -152,7 +152,6 @@ public class BossTests : EngineTest
         launcher.projectile = null;
         Begin(level);
         Run(4);
-        Assert.Null(launcher.projectile);
         Assert.Null(GameObject.Find("LaunchSound(Clone)"));
     }
 

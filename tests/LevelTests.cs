@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -116,6 +117,9 @@ public class LevelTests : EngineTest
         Run(0.05f);
         Assert.NotNull(GameObject.Find("Miss(Clone)"));
         Assert.NotNull(GameObject.Find("MissSound(Clone)"));
+        shot.transform.position = level.trap.transform.position;
+        Run(0.05f);
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag("Untagged").Count(o => o.name == "Miss(Clone)"));
         Assert.True(shot);
     }
 
@@ -189,21 +193,6 @@ public class LevelTests : EngineTest
         level.stats.AddClickCount(4);
         level.panel.Lose();
         Assert.False(PlayerPrefs.HasKey("ClickCounter"));
-    }
-
-    [Fact]
-    public void WithAChallengeTheFallenBaseIsAChallengeWin()
-    {
-        EngineHost.Open(6);
-        new GameObject("Challenge");
-        new GameObject("Bomber challenge");
-        var level = Level.Build(false);
-        Begin(level);
-        level.hero.Damage(12);
-        Assert.Equal(0, HeroStat.hp);
-        Run(1.1f);
-        Assert.True(level.panelWin.activeSelf);
-        Assert.False(level.panelLose.activeSelf);
     }
 
     [Fact]

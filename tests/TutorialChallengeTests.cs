@@ -6,6 +6,7 @@ using Xunit;
 public class TutorialChallengeTests : EngineTest
 {
     static readonly Color Lit = new Color(1, 0, 0);
+    static readonly int[][] LitAtStep = { new[] { 0, 1, 2, 3, 4, 5 }, new[] { 6, 7 }, new[] { 8 }, new int[0] };
     Level level;
 
     /// <summary>The tutorial level: a Teacher object and the dialog panel with nine highlights.</summary>
@@ -48,6 +49,13 @@ public class TutorialChallengeTests : EngineTest
 
         for (int line = 11; line < 19; line++)
         {
+            // Steps 1 to 3 light their highlights a blink after their line starts; step 4 none.
+            if (line is >= 12 and < 16)
+            {
+                Run(1.05f);
+                for (int i = 0; i < 9; i++)
+                    Assert.Equal(LitAtStep[line - 12].Contains(i) ? Lit : Color.white, manager.blinkingArrayUI[i].GetComponent<Image>().color);
+            }
             Assert.True(EngineHost.RunUntil(() => manager.DialogText.text == TranslatedInternalText.rus[line], 8));
             Run(0.5f);
             Assert.Equal(TranslatedInternalText.rus[line], manager.DialogText.text);
@@ -67,23 +75,6 @@ public class TutorialChallengeTests : EngineTest
         manager.SkipDialog();
         Assert.False(manager.DialogPanelMain.activeSelf);
         Assert.True(manager.bomber.activeSelf);
-    }
-
-    [Theory]
-    [InlineData(1, new[] { 0, 1, 2, 3, 4, 5 })]
-    [InlineData(2, new[] { 6, 7 })]
-    [InlineData(3, new[] { 8 })]
-    [InlineData(4, new int[0])]
-    public void EachStepLightsItsHighlights(int step, int[] lit)
-    {
-        var manager = Tutorial();
-        manager.SkipDialog();
-        manager.SendMessage("Blinking", 1);
-        Run(0.3f);
-        manager.SendMessage("Blinking", step);
-        Run(1.05f);
-        for (int i = 0; i < 9; i++)
-            Assert.Equal(lit.Contains(i) ? Lit : Color.white, manager.blinkingArrayUI[i].GetComponent<Image>().color);
     }
 
     /// <summary>The challenge scene: the Challenge markers, the bomber tester, and a bomber prefab that drops bombs.</summary>

@@ -39,8 +39,7 @@ namespace UnityEngine
     public class Collision2D
     {
         public GameObject gameObject { get; }
-        public Collider2D collider { get; }
-        internal Collision2D(Collider2D other) { collider = other; gameObject = other.gameObject; }
+        internal Collision2D(Collider2D other) { gameObject = other.gameObject; }
     }
 
     public class Rigidbody2D : Component
@@ -231,7 +230,6 @@ namespace UnityEngine
             played.Add(animation);
             return true;
         }
-        public bool IsPlaying(string name) => played.LastOrDefault() == name;
     }
 
     /// <summary>Records the triggers it is given.</summary>
@@ -275,7 +273,6 @@ namespace UnityEngine
         public bool playOnAwake = true;
         public bool isPlaying { get; private set; }
         public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
         internal override void OnAwake()
         {
             if (playOnAwake && enabled) Play();
