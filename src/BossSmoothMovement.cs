@@ -49,8 +49,8 @@ public class BossSmoothMovement : MonoBehaviour
         // Random.Range accepts bounds in either order, so Y falls between 1 and 4.
         randomY = Random.Range(pointMaxY, pointMinY);
 
-        // Pins the rotation to zero every frame, which stops any spin.
-        transform.rotation = new Quaternion(0, 0, 0, 0);
+        // Pins the rotation to identity every frame, which stops any spin.
+        transform.rotation = Quaternion.identity;
 
         if (transform.position == randomSpot)
         {

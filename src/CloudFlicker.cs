@@ -29,6 +29,8 @@ public class CloudFlicker : MonoBehaviour
     {
         splash.color = Color.white;
         Invoke("ResetColor", 0.1f);
+        // ResetColor sets the next interval, so one flash queues one reset.
+        timer = Mathf.Infinity;
 
 
     }

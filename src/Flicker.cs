@@ -32,6 +32,7 @@ public class Flicker : MonoBehaviour
         // Invoke finds the method by name at runtime, so this string must match the ResetColor
         // method name.
         Invoke("ResetColor", 0.1f); // вызывается метод ResetColor() с задержкой 0.1 секунды
+        timer = Mathf.Infinity; // следующий интервал задаст ResetColor(), чтобы Splash сработал один раз за вспышку
     }
     private float ResetColor() // метод ResetColor() возвращает новое значение таймера (float)
     {

@@ -22,7 +22,7 @@ public class Gate : MonoBehaviour //Скрипт для анимации отк�
     // Update is called once per frame
     void Update()
     {
-        isWeaponAlive = true; // устанавливает значение переменной isWeaponAlive на true
+        isWeaponAlive = weapon != null; // пушка жива, пока её объект не уничтожен
         if (isWeaponAlive == false) // если пушка больше не жива
         {
             justToStopDoingDeath += 1; // увеличиваем переменную justToStopDoingDeath на 1 раз

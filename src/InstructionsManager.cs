@@ -72,9 +72,10 @@ public class InstructionsManager : MonoBehaviour //скрипт для упра�
 
     public void SkipDialog() // метод для пропуска обучения
     {
-        // With writing off, Writing skips every remaining character without waiting. Blinking(0)
+        // Stops the dialog and its typing, so no later line relights a highlight. Blinking(0)
         // switches all highlights off, because 0 matches none of the lit steps.
         writing = false; //отключаем процесс печатания текстов
+        StopAllCoroutines(); // останавливаем диалог
         Blinking(0); // вызываем сброс маячка
         EndDialog(); //вызываем конец диалога
     }

@@ -252,6 +252,9 @@ public class BossTests : EngineTest
         {
             var gate = Level.Add<Animation>(i < 3 ? "Gate " + i : "MAIN GATE", i < 3 ? "Gate" : "Untagged").gameObject.AddComponent<Gate>();
             gate.weapon = Level.Add<BoxCollider2D>("Weapon " + i).gameObject;
+            gate.smoke = Level.Panel("Smoke " + i, false);
+            gate.gateL = Level.Panel("Gate L " + i, true);
+            gate.gateR = Level.Panel("Gate R " + i, true);
             gate.weapon.transform.position = new Vector3(-6 + 4 * i, 0);
             var weapon = gate.weapon.AddComponent<Boss3Weapon>();
             weapon.fullHP = 1;
@@ -310,7 +313,7 @@ public class BossTests : EngineTest
     }
 
     [Fact]
-    public void WithTwoWeaponsLostOnlyTheMainGateOpens()
+    public void WithTwoWeaponsLostOnlyTheMainGateOpensAndADestroyedWeaponLeavesSmoke()
     {
         var boss = ThirdBoss();
         boss.weaponOff = 2;
@@ -324,5 +327,13 @@ public class BossTests : EngineTest
         Assert.True(GameObject.Find("Weapon 3").activeSelf);
         Run(1);
         Assert.Null(GameObject.Find("Weapon 3"));
+
+        var mainGate = Gate("MAIN GATE").GetComponent<Gate>();
+        Object.Destroy(mainGate.weapon);
+        boss.timer = 0.05f;
+        Run(0.1f);
+        Assert.True(mainGate.smoke.activeSelf);
+        Assert.False(mainGate.gateL.activeSelf || mainGate.gateR.activeSelf);
+        Assert.Equal(2, Gate("MAIN GATE").played.Count);
     }
 }

@@ -115,6 +115,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float Rad2Deg = 57.29578f;
+        public const float Infinity = float.PositiveInfinity;
         public const float Deg2Rad = 0.017453292f;
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
         public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
