@@ -4,7 +4,7 @@ using System;
 /// Serializable cost and reload values for one upgrade level.
 /// </summary>
 [Serializable]
-public class ItemInf
+public class ItemInfo
 {
 	public int upgradeCost;
 	public int reload;

@@ -4,7 +4,7 @@ using System;
 /// Serializable container for a list of shop items.
 /// </summary>
 [Serializable]
-public class ShopDat
+public class ShopData
 {
 	public ShopItemENG[] shopItems;
 }

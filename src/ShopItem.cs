@@ -4,7 +4,7 @@ using System;
 /// Serializable shop entry with per-level data in itemLevel.
 /// </summary>
 [Serializable]
-public class ShopIte
+public class ShopItem
 {
 	public string itemName;
 	public string itemDescription;
