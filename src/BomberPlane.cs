@@ -6,7 +6,7 @@ public class BomberPlane : Projectile
     private int borderX = 12; 
 
     /// <summary>
-    /// Replaces Projectile's Awake, so harm and sfk are set here; the plane always starts at (-12,
+    /// Replaces Projectile's Awake, so harm and score are set here; the plane always starts at (-12,
     /// 3).
     /// </summary>
     public override void Awake()
@@ -14,7 +14,7 @@ public class BomberPlane : Projectile
         transform.position = new Vector3(-12, 3, 0);
         Instantiate(prolet, transform.position, Quaternion.identity);
         harm = FindObjectOfType<HeroStat>();
-        sfk = FindObjectOfType<Score>();
+        score = FindObjectOfType<Score>();
     }
 
     public override void FixedUpdate()

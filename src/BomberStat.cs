@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class BomberStat : MonoBehaviour
 {
-    private Score sfk;
+    private Score score;
 
     public float hp = 5f;
     
     private void Start()
     {
-        sfk = FindObjectOfType<Score>();
+        score = FindObjectOfType<Score>();
     }
     
     private void OnMouseDown()
@@ -28,7 +28,7 @@ public class BomberStat : MonoBehaviour
 
         if (hp < 1)
         {
-            sfk.Kill(1);
+            score.Kill(1);
             Destroy(gameObject);
         }
     }

@@ -9,7 +9,7 @@ public class Car : Projectile
     {
         transform.position = new Vector3(12, -2.44f, 0);
         harm = FindObjectOfType<HeroStat>();
-        sfk = FindObjectOfType<Score>();
+        score = FindObjectOfType<Score>();
     }
     public override void FixedUpdate()
     {

@@ -19,7 +19,7 @@ public class Projectile : MonoBehaviour
     private SpriteRenderer spriteRend;
     protected Transform player;
     protected Vector2 target;
-    protected Score sfk;
+    protected Score score;
     protected GameObject boss;
     
     public void Start()
@@ -33,7 +33,7 @@ public class Projectile : MonoBehaviour
     }
     
     /// <summary>
-    /// Awake runs before Start, so player, harm and sfk are set before the first FixedUpdate, while
+    /// Awake runs before Start, so player, harm and score are set before the first FixedUpdate, while
     /// Start-side fields may still be null in other Awake calls.
     /// </summary>
     public virtual void Awake()
@@ -41,7 +41,7 @@ public class Projectile : MonoBehaviour
         player = GameObject.FindGameObjectWithTag("Trap").transform;
         target = new Vector2(player.position.x, player.position.y);
         harm = FindObjectOfType<HeroStat>();
-        sfk = FindObjectOfType<Score>();
+        score = FindObjectOfType<Score>();
     }
     
     public virtual void FixedUpdate()
@@ -133,7 +133,7 @@ public class Projectile : MonoBehaviour
     
     public void AddScore()
     {
-        sfk.Kill(1);
+        score.Kill(1);
     }
     
     public void ResetMaterial()

@@ -13,7 +13,7 @@ public class ProjectileAsteroid : Projectile
     {
         player = GameObject.FindGameObjectWithTag("Base").transform;
         harm = FindObjectOfType<HeroStat>();
-        sfk = FindObjectOfType<Score>();
+        score = FindObjectOfType<Score>();
     }
     
     public override void FixedUpdate()

@@ -18,7 +18,7 @@ public class ProjectileMini : Projectile
         player = GameObject.FindGameObjectWithTag("Trap").transform;
         target = new Vector2(player.position.x, player.position.y);
         harm = FindObjectOfType<HeroStat>();
-        sfk = FindObjectOfType<Score>();
+        score = FindObjectOfType<Score>();
     }
 
     public void ProjectileMiniPersonals()

@@ -18,7 +18,7 @@ public class Trooper : MonoBehaviour
 
     public GameObject cutParticles, cutSound, trooperFallingSound;
 
-    private Score sfk;
+    private Score score;
 
     StatCollector addStat;
 
@@ -29,7 +29,7 @@ public class Trooper : MonoBehaviour
 	void Start ()
     {
         boss = GameObject.Find("BossLevel");
-        sfk = FindObjectOfType<Score>();
+        score = FindObjectOfType<Score>();
         addStat = FindObjectOfType<StatCollector>();
 
         spawnZoneX1 = Random.Range(-8, -3);
@@ -71,7 +71,7 @@ public class Trooper : MonoBehaviour
             Instantiate(cutSound, transform.position, transform.rotation);
             Instantiate(trooperFallingSound, transform.position, transform.rotation);
 
-            sfk.Kill(1);
+            score.Kill(1);
 
             addStat.AddDestroyCount(1);
 
