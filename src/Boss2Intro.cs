@@ -8,7 +8,7 @@ public class Boss2Intro : MonoBehaviour
     public GameObject boss2IntroSound;
     private AudioSource sceneMusicOn;
     public GameObject startPoint;
-    private PolygonCollider2D bossRb;
+    private PolygonCollider2D bossCollider;
     public ParticleSystem electricTrail;
 
     /// <summary>
@@ -20,8 +20,8 @@ public class Boss2Intro : MonoBehaviour
         bossMove = GetComponent<Boss2Movement>();
         bossMove.enabled = false;
         sceneMusicOn = GameObject.Find("MusicSound").GetComponent<AudioSource>();
-        bossRb = GetComponent<PolygonCollider2D>();
-        bossRb.enabled = false;
+        bossCollider = GetComponent<PolygonCollider2D>();
+        bossCollider.enabled = false;
         electricTrail.Play();
         var emissionModule = electricTrail.emission;
         emissionModule.rateOverTime = 25.3f;

@@ -5,13 +5,13 @@ using UnityEngine;
 /// </summary>
 public class BossInSafe : MonoBehaviour
 {
-    private PolygonCollider2D isVulnerable;
+    private PolygonCollider2D bossCollider;
     public GameObject bossHPCanvas;
     // Start is called before the first frame update
     void Start()
     {
-        isVulnerable = GetComponent<PolygonCollider2D>();
-        isVulnerable.enabled = true;
+        bossCollider = GetComponent<PolygonCollider2D>();
+        bossCollider.enabled = true;
     }
 
     /// <summary>
@@ -19,13 +19,13 @@ public class BossInSafe : MonoBehaviour
     /// </summary>
     public void inSafe()
     {
-        isVulnerable.enabled = false;
+        bossCollider.enabled = false;
         bossHPCanvas.SetActive(false);
     }
 
     public void outSafe()
     {
-        isVulnerable.enabled = true;
+        bossCollider.enabled = true;
         bossHPCanvas.SetActive(true);
     }
 }

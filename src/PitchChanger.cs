@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class PitchChanger : MonoBehaviour
 {
-    private AudioSource pitch; //переменная для указания компонента звука, у которого меняется pitch
+    private AudioSource sound; //переменная для указания компонента звука, у которого меняется pitch
 
     void Start()
     {
-        pitch = GetComponent<AudioSource>(); //получаем компонент AudioSource этого объекта
+        sound = GetComponent<AudioSource>(); //получаем компонент AudioSource этого объекта
         // AudioSource pitch also scales playback speed, so each spawned copy sounds slightly
         // different.
-        pitch.pitch = Random.Range(0.7f, 1.3f); // присваиваем переменной рандомные значения по питчу от 0.7 до 1.3
+        sound.pitch = Random.Range(0.7f, 1.3f); // присваиваем переменной рандомные значения по питчу от 0.7 до 1.3
     }
 }
