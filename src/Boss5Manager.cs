@@ -108,9 +108,9 @@ public class Boss5Manager : MonoBehaviour
     /// </summary>
     public void HealingModeON(float blinkDuration, bool shieldCondition, bool hpCanvasCondition)
     {
-        foreach (Boss5Blink cren in armorBlink)
+        foreach (Boss5Blink blink in armorBlink)
         {
-            cren.enabled = true;
+            blink.enabled = true;
         }
 
         bossColl.radius = 0.9f;
@@ -120,9 +120,9 @@ public class Boss5Manager : MonoBehaviour
 
     private void HealingModeOFF()
     {
-        foreach (Boss5Blink cren in armorBlink)
+        foreach (Boss5Blink blink in armorBlink)
         {
-            cren.enabled = false;
+            blink.enabled = false;
         }
         bossHPCanvas.SetActive(false);
     }

@@ -107,9 +107,9 @@ public class HealingDrone : MonoBehaviour
     private void BarUpdate() //эта функция обновляет цвет полоски хп дрона
     {
         // Example: 6 of 15 HP gives 40, then 0.4 as the gradient position.
-        float maxValue = (currentHP * 100) / fullHP; //формула для определения процента хп, все значения теперь состоят в формате 25% или 0,25
-        float maxValue2 = maxValue / 100; 
-        fillImage.color = gradientColor.Evaluate(maxValue2); // получение цвета для доли maxValue2 из переменной gradientColor и присваивание его полоске
+        float percentHP = (currentHP * 100) / fullHP; //формула для определения процента хп, все значения теперь состоят в формате 25% или 0,25
+        float fractionHP = percentHP / 100; 
+        fillImage.color = gradientColor.Evaluate(fractionHP); // получение цвета для доли fractionHP из переменной gradientColor и присваивание его полоске
         droneHPText.text = currentHP.ToString() + " / " + fullHP.ToString(); // обновление значения текста на объекте drone
     }
 }

@@ -12,7 +12,7 @@ public class InstructionsManager : MonoBehaviour //скрипт для упра�
     public GameObject falseScore; //переменная для указания объекта счета
     public Text DialogText; // переменная для указания объекта статичного текста
     private AudioSource letterSound; //переменная для указания объекта с компонентом AudioSource
-    private string[] text1; // массив, который хранит динамический текст
+    private string[] dialogLines; // массив, который хранит динамический текст
     private bool continueDialog; //переменная для указания окончания диалога
     public GameObject bomber; //переменная для указания объекта бомбардировщика
     public GameObject[] blinkingArrayUI; //массив для указания всех объектов с ивентом маячка
@@ -29,10 +29,10 @@ public class InstructionsManager : MonoBehaviour //скрипт для упра�
         // Lines are the entries of TranslatedInternalText.newText from index 11 on, so 15 entries
         // give 4 lines. Fewer than 11 entries make the size negative, and the array creation
         // throws.
-        text1 = new string[TranslatedInternalText.newText.Length - 11]; //присваиваем массиву такую длину, которая будет равна оставшимся элементам из переведенного массива
-        for (int i = 0; i < text1.Length; i++) //цикл
+        dialogLines = new string[TranslatedInternalText.newText.Length - 11]; //присваиваем массиву такую длину, которая будет равна оставшимся элементам из переведенного массива
+        for (int i = 0; i < dialogLines.Length; i++) //цикл
         {
-            text1[i] = TranslatedInternalText.newText[11 + i]; // присваиваем каждому элементу массива text1 значение элементов из переведенного массива начиная с 11-ого элемента и последующие
+            dialogLines[i] = TranslatedInternalText.newText[11 + i]; // присваиваем каждому элементу массива dialogLines значение элементов из переведенного массива начиная с 11-ого элемента и последующие
         }
         // Fetched here rather than in Start, so RunStudy must run before Writing plays any sound.
         letterSound = GetComponent<AudioSource>(); // устанавливаем переменную компонента звук
@@ -42,12 +42,12 @@ public class InstructionsManager : MonoBehaviour //скрипт для упра�
     IEnumerator RunStudyDialog() //метод для неодновременного запуска окрашивания кнопок, окрашивания панелей, печатания текста
     {
         StartDialog(); //запускаем StartDialog()
-        for (int i = 0; i < text1.Length; i++) //запускаем цикл, который будет срабатывать пока переменная i не достигнет длины массива text1 
+        for (int i = 0; i < dialogLines.Length; i++) //запускаем цикл, который будет срабатывать пока переменная i не достигнет длины массива dialogLines 
         {
             // Cleared before typing starts. A ContinueDialog call made while the line is still
             // typing already counts, so the next line follows as soon as typing ends.
             continueDialog = false; //устанавливаем начальное значение переменной
-            string dText = text1[i]; // присваивает переменной dText значение элемента массива, на котором находится в очереди
+            string dText = dialogLines[i]; // присваивает переменной dText значение элемента массива, на котором находится в очереди
             // The highlight depends on the line index. Indices 1, 2 and 3 light different UI, and
             // every other index switches all of it off.
             Blinking(i); // запускает метод, который по условию запускает маячок на соответствующий объект

@@ -30,8 +30,8 @@ public class PlayerStatictic : MonoBehaviour
         {
             // Example: 45 hits from 60 clicks gives 75 %. More hits than clicks would show over
             // 100 %.
-            int accuracy1 = Mathf.RoundToInt(((float)hitEnemiesCounter / (float)clickCounter) * 100); // доля попаданий от всех кликов, округленная в процентах
-            accuracy.text = accuracy1.ToString() + " %"; // конвертируем значения, добавляем в текст знак процента
+            int accuracyPercent = Mathf.RoundToInt(((float)hitEnemiesCounter / clickCounter) * 100); // доля попаданий от всех кликов, округленная в процентах
+            accuracy.text = accuracyPercent.ToString() + " %"; // конвертируем значения, добавляем в текст знак процента
         }
         else
         {
