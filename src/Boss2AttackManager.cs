@@ -32,7 +32,7 @@ public class Boss2AttackManager : MonoBehaviour
             if (timer <= 0)
             {
                 timer = setTimer;
-                GameObject rocket = Instantiate(rocketType, transform.position, transform.rotation);
+                Instantiate(rocketType, transform.position, transform.rotation);
             }
         }
 

@@ -24,8 +24,7 @@ public class TrooperShell : MonoBehaviour
         if (other.CompareTag("Base"))
         {
             // Damage is the per-prefab value set in the inspector.
-            int normalHarm = trooperShellHarm;
-            harm.Damage(normalHarm);
+            harm.Damage(trooperShellHarm);
             Destroy(gameObject);
         }
 
